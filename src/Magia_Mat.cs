@@ -17,11 +17,12 @@ public class Magia_Mat : MonoBehaviour
     public float duration = 2.5f;
 
     /// <summary>
-    /// timer is not reset here, so after one full fade a re-enable jumps straight to Bases[1].
+    /// Each enable starts the fade again from Bases[0].
     /// </summary>
     private void OnEnable()
     {
         ChangeColor = true;
+        timer = 0;
     }
 
     private void Update()

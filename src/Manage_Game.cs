@@ -110,13 +110,12 @@ public class Manage_Game : MonoBehaviour
         if (level == 0)
             return;
 
-        // timer is never decreased here, so from its start value of 0 this fires each frame,
-        // advancing until level 3.
+        // timer counts down while a level is played; at 0 the next level gets 25 seconds, until level 3.
+        timer -= Time.deltaTime;
         if (timer <= 0) 
         {
             if (level < 3)
             {
-                // The 25 only takes effect if something else counts timer down.
                 timer = 25;
                 level++;
                 ChangeLevel();
