@@ -55,7 +55,7 @@ public static class Example
         var mg = All<Manage_Game>()[0];
         var pc = All<Player_Controller>()[0];
         var panda = string.Join(",", new[] { "Walking", "Falling", "LevelChange" }.Where(pc.Panda_Anim.GetBool));
-        return $"level={mg.level} shown={Array.FindIndex(mg.GameLevels, l => l.activeSelf)} timer={mg.timer:F1}"
+        return $"game level={mg.level} shown={Array.FindIndex(mg.GameLevels, l => l.activeSelf)} timer={mg.timer:F1}"
             + $" fondos={On(mg.FONDOS.activeSelf)} start={On(mg.InicioSprite[0].enabled)} trees={On(mg.ArbolesCerca.activeSelf)}"
             + $" last={On(mg.LASTLEVEL[0].activeSelf)}/{On(mg.LASTLEVEL[1].activeSelf)} x={pc.transform.position.x:F2}"
             + $" vel={pc._playerRigidbody.velocity} flipX={pc.GetComponent<SpriteRenderer>().flipX} anim=[{panda}]"
