@@ -84,7 +84,6 @@ public static class Example
         Make<Camera>("Main Camera", "MainCamera").transform.position = new Vector3(10, 0, -10);
 
         var mg = Make<Manage_Game>("Manage_Game");
-        mg.timer = 25;
         mg.effectBase = Make<D2FogsPE>("Fog");
         mg.InicioSprite = new[] { Make<SpriteShapeRenderer>("Inicio"), Make<SpriteShapeRenderer>("Inicio") };
         mg.FONDOS = new GameObject("FONDOS");

@@ -43,9 +43,10 @@ public class Manage_Game : MonoBehaviour
             item.SetActive(false);
         }
 
-        // Every level but 0 resets the player to SpawnPoint and swaps to the regular backgrounds.
+        // Every level but 0 gets 25 seconds, resets the player to SpawnPoint and swaps to the regular backgrounds.
         if (level != 0)
         {
+            timer = 25;
             Player_Controller.PC.Panda_Anim.SetTrigger("LevelChange");
             Player_Controller.PC.transform.position = SpawnPoint.position;
             InicioSprite[0].enabled = false;

@@ -77,7 +77,7 @@ public class GameTests
         var output = new StringWriter();
         System.Console.SetOut(output);
         Game();
-        Play("F5");
+        Play("exit:ChangeLevel");
         Frames(245);
         Assert.Equal(1, MG.level);
         Frames(5);
