@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Parallax : MonoBehaviour
 {
-    private float lenght;
+    private float length;
     private float startpos;
 
     public GameObject cam;
@@ -19,8 +19,8 @@ public class Parallax : MonoBehaviour
     void Start()
     {
         startpos = transform.position.x;
-        // lenght is measured here but is not used below.
-        lenght = GetComponent<SpriteRenderer>().bounds.size.x;
+        // length is measured here but is not used below.
+        length = GetComponent<SpriteRenderer>().bounds.size.x;
         // Overrides any camera set in the Inspector with the main camera.
         cam = Camera.main.gameObject;
     }
