@@ -135,7 +135,7 @@ public class Manage_Game : MonoBehaviour
         MYmusic.Play();
     }
 
-    public void TryPlaySetps () 
+    public void TryPlaySteps () 
     {
         // Skips restarting while a step sound still plays, so holding a direction does not
         // retrigger it each frame.

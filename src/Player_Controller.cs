@@ -125,7 +125,7 @@ public class Player_Controller : MonoBehaviour
 
         if (Input.GetAxisRaw("Horizontal") != 0 && canPlaySteps && onGround)
         {
-            Manage_Game.MG.TryPlaySetps();
+            Manage_Game.MG.TryPlaySteps();
         }
 
         var moveBy = Input.GetAxisRaw("Horizontal");
